@@ -432,6 +432,7 @@ namespace Melvator
                     {
                         this._codigo_tarea = Convert.ToUInt64(this.dgvGeneral.Rows[fila].Cells[0].Value);
                         this.modo = Modo.Edicion;
+                        this.bloquear_controles(true);
                         this.btnSubtarea.Enabled = true;
                         this.btnEditar.Enabled = true;
                         this.btnQuitar.Enabled = true;
@@ -446,6 +447,8 @@ namespace Melvator
                         this.txtCodigo.Text = dataRow["codigo_interno"].ToString();
                         this.txtDescripcion.Text = dataRow["descripcion"].ToString();
                         this.txtLugar.Text = dataRow["lugar_realizacion"].ToString();
+                        if (dataRow.IsNull("codigo_subtarea"))
+                            dataTable.Rows.Remove(dataRow);
                         this.dgvSubtarea.DataSource = (object)dataTable;
                         this.dtSubTareas = dataTable;
                     }
@@ -556,6 +559,7 @@ namespace Melvator
                     this.reindexar_subtareas();
                     string str1 = "INSERT INTO SubTarea VALUES (" + this._codigo_tarea.ToString() + ", '" + escapar_texto(row["orden"].ToString()) + "', '" + escapar_texto(row["descripcion_subtarea"].ToString()) + "', '" + escapar_texto(row["peligro"].ToString()) + "', '" + escapar_texto(row["riesgo"].ToString()) + "', '" + escapar_texto(row["proteccion_personal"].ToString()) + "', '" + escapar_texto(row["proteccion_colectiva"].ToString()) + "') SELECT @@IDENTITY";
                     int num2 = Convert.ToInt32(DataAccess.EjecutarScalar(str1, this.conexion));
+                    row["codigo_subtarea"] = (object)num2;
                     foreach (string paso in subTarea.pasos)
                     {
                         string query = "INSERT INTO PasoSubTarea VALUES (" + num2.ToString() + ", '" + escapar_texto(paso) + "')";

@@ -1,0 +1,10 @@
+namespace Melvator
+{
+    public enum Modo
+    {
+        Nuevo,
+        Edicion,
+        Consulta,
+        Insercion = Nuevo
+    }
+}

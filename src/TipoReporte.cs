@@ -1,0 +1,8 @@
+namespace Melvator
+{
+    public enum TipoReporte
+    {
+        InvAccDetalle,
+        Tareas
+    }
+}
