@@ -983,6 +983,7 @@ namespace Melvator
             this.txtDismPorcProd.Size = new System.Drawing.Size(100, 20);
             this.txtDismPorcProd.TabIndex = 39;
             this.txtDismPorcProd.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtDismPorcProd_KeyPress);
+            this.txtDismPorcProd.TextChanged += (sender, e) => obtener_valor_dism_porc_produccion();
             // 
             // lblDismPorcProd
             // 
@@ -1004,6 +1005,7 @@ namespace Melvator
             this.txtDanoProp.Size = new System.Drawing.Size(100, 20);
             this.txtDanoProp.TabIndex = 38;
             this.txtDanoProp.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtDanoProp_KeyPress);
+            this.txtDanoProp.TextChanged += (sender, e) => obtener_valor_dano_propiedad();
             // 
             // lblDanoProp
             // 
@@ -1579,15 +1581,11 @@ namespace Melvator
         private void txtDanoProp_KeyPress(object sender, KeyPressEventArgs e)
         {
             DataAccess.TextBoxCantidadDecimal(this.txtDanoProp, e);
-
-            obtener_valor_dano_propiedad();
         }
 
         private void txtDismPorcProd_KeyPress(object sender, KeyPressEventArgs e)
         {
             DataAccess.TextBoxCantidadDecimal(this.txtDismPorcProd, e);
-
-            obtener_valor_dism_porc_produccion();
         }
 
         private void obtener_valor_dano_propiedad()
@@ -1681,7 +1679,7 @@ namespace Melvator
                     {
                         this.lblCentroArea.Visible = true;
                         this.cboCentro.Visible = true;
-                        this.cboCentro.SelectedValue = dr[2].ToString();
+                        this.cboCentro.SelectedValue = dr[2];
                     }
                     else
                     {
@@ -1694,7 +1692,7 @@ namespace Melvator
                     rbLugar2.Enabled = false;
                     rbLugar3.Enabled = false;
 
-                    this.cboCiudad.SelectedValue = dr[4].ToString();
+                    this.cboCiudad.SelectedValue = dr[4];
                     txtFechaInv.Value = Convert.ToDateTime(dr[5]);
                     txtTrabRealiz.Text = dr[6].ToString();
                     txtDescripcion.Text = dr[7].ToString();
@@ -1934,7 +1932,7 @@ namespace Melvator
                 DataTable dt = dtTrabajadores.Copy();
                 foreach (DataRow dr in dt.Rows)
                 {
-                    if (dr["codigo_trab"].ToString() == dgvTrabajador.Rows[dgvTrabajador.SelectedRows[0].Index].Cells[0].Value)
+                    if (dr["codigo_trab"].ToString() == dgvTrabajador.Rows[dgvTrabajador.SelectedRows[0].Index].Cells[0].Value.ToString())
                     {
                         dr.Delete();
                         break;
