@@ -42,6 +42,26 @@ namespace Melvator.Tests
             return DataAccess.EjecutarScalar(sql, Conexion);
         }
 
+        // The catalog rows that other parts of the program keep.
+        public static BaseDePrueba ConCatalogos()
+        {
+            BaseDePrueba db = new BaseDePrueba();
+            db.Ejecutar("INSERT INTO Ciudad VALUES ('QUITO')");
+            db.Ejecutar("INSERT INTO Ciudad VALUES ('AMBATO')");
+            db.Ejecutar("INSERT INTO Sucursal VALUES ('MATRIZ')");
+            db.Ejecutar("INSERT INTO AreaSucursal VALUES (1, 'BODEGA')");
+            db.Ejecutar("INSERT INTO AreaSucursal VALUES (1, 'TALLER')");
+            db.Ejecutar("INSERT INTO Trabajador VALUES ('1700000001', 'ANA', 'PEREZ')");
+            db.Ejecutar("INSERT INTO Trabajador VALUES ('1700000002', 'LUIS', 'MORA')");
+            db.Ejecutar("INSERT INTO Trabajador VALUES ('1700000003', 'CARLOS', 'VEGA')");
+            return db;
+        }
+
+        public string[] Filas(string sql)
+        {
+            return Consultar(sql).Rows.Cast<DataRow>().Select(r => string.Join("|", r.ItemArray)).ToArray();
+        }
+
         public Form Abrir(params string[] args)
         {
             Form formulario = Program.CrearFormulario(args, Conexion);
@@ -138,6 +158,19 @@ namespace Melvator.Tests
             Assert.Empty(pendientes);
             Assert.Empty(inesperadas);
             return mensajes;
+        }
+
+        // Clicks boton, reads the report window that opens and closes it.
+        public static string Imprimir(Form formulario, string boton)
+        {
+            string reporte = null;
+            Responder(() => formulario.Pulsar(boton), ventana =>
+            {
+                Application.DoEvents();
+                reporte = ventana.Control<TextBox>("crystalReportViewer1").Text;
+                ventana.Close();
+            });
+            return reporte;
         }
 
         public static Action<Form> Boton(DialogResult resultado)

@@ -8,20 +8,6 @@ namespace Melvator.Tests
 {
     public class InvestAccidenteDetTests
     {
-        private static BaseDePrueba ConCatalogos()
-        {
-            BaseDePrueba db = new BaseDePrueba();
-            db.Ejecutar("INSERT INTO Ciudad VALUES ('QUITO')");
-            db.Ejecutar("INSERT INTO Ciudad VALUES ('AMBATO')");
-            db.Ejecutar("INSERT INTO Sucursal VALUES ('MATRIZ')");
-            db.Ejecutar("INSERT INTO AreaSucursal VALUES (1, 'BODEGA')");
-            db.Ejecutar("INSERT INTO AreaSucursal VALUES (1, 'TALLER')");
-            db.Ejecutar("INSERT INTO Trabajador VALUES ('1700000001', 'ANA', 'PEREZ')");
-            db.Ejecutar("INSERT INTO Trabajador VALUES ('1700000002', 'LUIS', 'MORA')");
-            db.Ejecutar("INSERT INTO Trabajador VALUES ('1700000003', 'CARLOS', 'VEGA')");
-            return db;
-        }
-
         private static void Pestana(Form form, int indice)
         {
             form.Control<TabControl>("tabControl1").SelectedIndex = indice;
@@ -85,15 +71,10 @@ namespace Melvator.Tests
             return form;
         }
 
-        private static string[] Filas(BaseDePrueba db, string sql)
-        {
-            return db.Consultar(sql).Rows.Cast<DataRow>().Select(r => string.Join("|", r.ItemArray)).ToArray();
-        }
-
         [Fact]
         public void Nueva_investigacion_dentro_de_la_empresa_se_guarda_con_personas_y_trabajadores()
         {
-            using (BaseDePrueba db = ConCatalogos())
+            using (BaseDePrueba db = BaseDePrueba.ConCatalogos())
             {
                 Form form = InvestigacionDentro(db);
                 Assert.Equal("SERIO", form.Control<TextBox>("txtDanoPropValor").Text);
@@ -108,8 +89,8 @@ namespace Melvator.Tests
                 Assert.Equal(new DateTime(2026, 3, 9), fila["fecha_entrega"]);
                 Assert.Equal("I|2|1|CAMBIO DE REPISA|CAYO LA REPISA|30|80|CICONDSUB|NINGUNA|MCCORRCAUSASINM|JORGE RIOS|SEGURIDAD",
                     string.Join("|", new[] { "tipo_lugar", "codigo_area", "codigo_ciudad", "trabajo_realizado", "descripcion", "dano_propiedad", "dism_porc_prod", "ci_condsubestandar", "perdida_ambiental", "md_causa_inmediata", "nombre_investigador", "departamento" }.Select(c => fila[c])));
-                Assert.Equal(new[] { "1|PEDRO PAZ|BODEGUERO", "1|ROSA LARA|SUPERVISORA" }, Filas(db, "SELECT * FROM InvAccidentePersona ORDER BY nombre"));
-                Assert.Equal(new[] { "1|1|I|CABEZA|", "1|2|M||" }, Filas(db, "SELECT * FROM InvAccidenteTrab ORDER BY codigo_trab"));
+                Assert.Equal(new[] { "1|PEDRO PAZ|BODEGUERO", "1|ROSA LARA|SUPERVISORA" }, db.Filas("SELECT * FROM InvAccidentePersona ORDER BY nombre"));
+                Assert.Equal(new[] { "1|1|I|CABEZA|", "1|2|M||" }, db.Filas("SELECT * FROM InvAccidenteTrab ORDER BY codigo_trab"));
                 Assert.True(form.IsDisposed);
             }
         }
@@ -117,7 +98,7 @@ namespace Melvator.Tests
         [Fact]
         public void En_instalaciones_del_cliente_se_guarda_el_lugar_sin_area()
         {
-            using (BaseDePrueba db = ConCatalogos())
+            using (BaseDePrueba db = BaseDePrueba.ConCatalogos())
             {
                 Form form = NuevaInvestigacion(db);
                 form.Control<RadioButton>("rbLugar2").Checked = true;
@@ -129,14 +110,14 @@ namespace Melvator.Tests
 
                 Ui.Responder(() => form.Pulsar("btnGuardar"), Ui.Aceptar);
 
-                Assert.Equal(new[] { "C|0|PLANTA DEL CLIENTE" }, Filas(db, "SELECT tipo_lugar, codigo_area, lugar FROM InvAccidente"));
+                Assert.Equal(new[] { "C|0|PLANTA DEL CLIENTE" }, db.Filas("SELECT tipo_lugar, codigo_area, lugar FROM InvAccidente"));
             }
         }
 
         [Fact]
         public void Abrir_una_investigacion_la_muestra_y_Guardar_deja_exactamente_lo_cambiado()
         {
-            using (BaseDePrueba db = ConCatalogos())
+            using (BaseDePrueba db = BaseDePrueba.ConCatalogos())
             {
                 Form nueva = InvestigacionDentro(db);
                 Ui.Responder(() => nueva.Pulsar("btnGuardar"), Ui.Aceptar);
@@ -167,29 +148,22 @@ namespace Melvator.Tests
 
                 Assert.Equal(new[] { "Registro grabado correctamente." }, Ui.Responder(() => form.Pulsar("btnGuardar"), Ui.Aceptar));
 
-                Assert.Equal(new[] { "CAYO LA REPISA ALTA|2" }, Filas(db, "SELECT descripcion, codigo_area FROM InvAccidente"));
-                Assert.Equal(new[] { "1|ROSA LARA|SUPERVISORA" }, Filas(db, "SELECT * FROM InvAccidentePersona"));
-                Assert.Equal(new[] { "1|2|M||", "1|3|T|MIEMBRO SUPERIOR|" }, Filas(db, "SELECT * FROM InvAccidenteTrab ORDER BY codigo_trab"));
+                Assert.Equal(new[] { "CAYO LA REPISA ALTA|2" }, db.Filas("SELECT descripcion, codigo_area FROM InvAccidente"));
+                Assert.Equal(new[] { "1|ROSA LARA|SUPERVISORA" }, db.Filas("SELECT * FROM InvAccidentePersona"));
+                Assert.Equal(new[] { "1|2|M||", "1|3|T|MIEMBRO SUPERIOR|" }, db.Filas("SELECT * FROM InvAccidenteTrab ORDER BY codigo_trab"));
             }
         }
 
         [Fact]
         public void Imprimir_muestra_la_investigacion_con_trabajadores_y_personas()
         {
-            using (BaseDePrueba db = ConCatalogos())
+            using (BaseDePrueba db = BaseDePrueba.ConCatalogos())
             {
                 Form nueva = InvestigacionDentro(db);
                 Ui.Responder(() => nueva.Pulsar("btnGuardar"), Ui.Aceptar);
                 Form form = db.Abrir("InvestAccidenteDet", "1");
                 Assert.True(form.Control<Button>("btnImprimir").Visible);
-                string reporte = null;
-
-                Ui.Responder(() => form.Pulsar("btnImprimir"), ventana =>
-                {
-                    Application.DoEvents();
-                    reporte = ventana.Control<TextBox>("crystalReportViewer1").Text;
-                    ventana.Close();
-                });
+                string reporte = Ui.Imprimir(form, "btnImprimir");
 
                 Assert.StartsWith("rptInvAccDetalle", reporte);
                 foreach (string texto in new[] { "QUITO", "INTERNO", "MATRIZ - TALLER", "CAYO LA REPISA", "Incapacidad temporal", "1700000001", "ANA PEREZ", "Muerte", "LUIS MORA", "PEDRO PAZ", "SUPERVISORA" })
@@ -200,7 +174,7 @@ namespace Melvator.Tests
         [Fact]
         public void Los_porcentajes_se_califican_al_teclear_y_solo_admiten_numeros()
         {
-            using (BaseDePrueba db = ConCatalogos())
+            using (BaseDePrueba db = BaseDePrueba.ConCatalogos())
             {
                 Form form = db.Abrir("InvestAccidenteDet");
                 Assert.Equal("MENOR", form.Control<TextBox>("txtDanoPropValor").Text);
@@ -220,7 +194,7 @@ namespace Melvator.Tests
         [Fact]
         public void Los_avisos_no_dejan_agregar_ni_guardar()
         {
-            using (BaseDePrueba db = ConCatalogos())
+            using (BaseDePrueba db = BaseDePrueba.ConCatalogos())
             {
                 Form form = InvestigacionDentro(db);
                 Pestana(form, 0);

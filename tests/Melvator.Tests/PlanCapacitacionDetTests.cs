@@ -8,17 +8,6 @@ namespace Melvator.Tests
 {
     public class PlanCapacitacionDetTests
     {
-        private static BaseDePrueba ConCatalogos()
-        {
-            BaseDePrueba db = new BaseDePrueba();
-            db.Ejecutar("INSERT INTO Sucursal VALUES ('MATRIZ')");
-            db.Ejecutar("INSERT INTO AreaSucursal VALUES (1, 'BODEGA')");
-            db.Ejecutar("INSERT INTO AreaSucursal VALUES (1, 'TALLER')");
-            db.Ejecutar("INSERT INTO Trabajador VALUES ('1700000001', 'ANA', 'PEREZ')");
-            db.Ejecutar("INSERT INTO Trabajador VALUES ('1700000002', 'LUIS', 'MORA')");
-            return db;
-        }
-
         private static Form NuevoPlan(BaseDePrueba db, string tema)
         {
             Form form = db.Abrir("PlanCapacitacionDet");
@@ -46,11 +35,6 @@ namespace Melvator.Tests
             return lista.Items.Cast<object>().Select(lista.GetItemText).ToArray();
         }
 
-        private static string[] Filas(BaseDePrueba db, string sql)
-        {
-            return db.Consultar(sql).Rows.Cast<DataRow>().Select(r => string.Join("|", r.ItemArray)).ToArray();
-        }
-
         private static void Guardar(Form form)
         {
             Assert.Equal(new[] { "Registro grabado correctamente." }, Ui.Responder(() => form.Pulsar("btnGuardar"), Ui.Aceptar));
@@ -59,7 +43,7 @@ namespace Melvator.Tests
         [Fact]
         public void Nuevos_planes_para_todos_por_centro_y_por_trabajador()
         {
-            using (BaseDePrueba db = ConCatalogos())
+            using (BaseDePrueba db = BaseDePrueba.ConCatalogos())
             {
                 Guardar(NuevoPlan(db, "uso de extintores"));
 
@@ -80,21 +64,21 @@ namespace Melvator.Tests
                 Guardar(trabajadores);
 
                 Assert.Equal(new[] { "1|1|USO DE EXTINTORES|T|P", "2|1|PRIMEROS AUXILIOS|C|P", "3|1|TRABAJO EN ALTURA|P|P" },
-                    Filas(db, "SELECT codigo_plan, codigo_empresa, tema, bd_participante, estado FROM PlanCapacitacion ORDER BY codigo_plan"));
+                    db.Filas("SELECT codigo_plan, codigo_empresa, tema, bd_participante, estado FROM PlanCapacitacion ORDER BY codigo_plan"));
                 DataRow plan = db.Consultar("SELECT * FROM PlanCapacitacion WHERE codigo_plan = 1").Rows[0];
                 Assert.Equal(new DateTime(2026, 4, 1, 9, 0, 0), plan["fecha_inicio"]);
                 Assert.Equal(new DateTime(2026, 4, 2, 17, 30, 0), plan["fecha_fin"]);
                 Assert.Equal(150.5, Convert.ToDouble(plan["costo"]));
                 Assert.Equal("CONOCER LAS NORMAS|MARTA GIL", plan["objetivos"] + "|" + plan["facilitador"]);
-                Assert.Equal(new[] { "2|1", "2|2" }, Filas(db, "SELECT * FROM PlanCapacitacionSucursal ORDER BY codigo_area"));
-                Assert.Equal(new[] { "3|1", "3|2" }, Filas(db, "SELECT * FROM PlanCapacitacionTrab ORDER BY codigo_trab"));
+                Assert.Equal(new[] { "2|1", "2|2" }, db.Filas("SELECT * FROM PlanCapacitacionSucursal ORDER BY codigo_area"));
+                Assert.Equal(new[] { "3|1", "3|2" }, db.Filas("SELECT * FROM PlanCapacitacionTrab ORDER BY codigo_trab"));
             }
         }
 
         [Fact]
         public void Abrir_un_plan_lo_muestra_y_Guardar_cambia_estado_y_participantes()
         {
-            using (BaseDePrueba db = ConCatalogos())
+            using (BaseDePrueba db = BaseDePrueba.ConCatalogos())
             {
                 Form nuevo = NuevoPlan(db, "primeros auxilios");
                 nuevo.Control<RadioButton>("rbPartic2").Checked = true;
@@ -116,16 +100,16 @@ namespace Melvator.Tests
                 Agregar(form, "cboTrabajador", "LUIS MORA");
                 Guardar(form);
 
-                Assert.Equal(new[] { "P|R" }, Filas(db, "SELECT bd_participante, estado FROM PlanCapacitacion"));
-                Assert.Empty(Filas(db, "SELECT * FROM PlanCapacitacionSucursal"));
-                Assert.Equal(new[] { "1|2" }, Filas(db, "SELECT * FROM PlanCapacitacionTrab"));
+                Assert.Equal(new[] { "P|R" }, db.Filas("SELECT bd_participante, estado FROM PlanCapacitacion"));
+                Assert.Empty(db.Filas("SELECT * FROM PlanCapacitacionSucursal"));
+                Assert.Equal(new[] { "1|2" }, db.Filas("SELECT * FROM PlanCapacitacionTrab"));
             }
         }
 
         [Fact]
         public void Los_avisos_no_dejan_guardar()
         {
-            using (BaseDePrueba db = ConCatalogos())
+            using (BaseDePrueba db = BaseDePrueba.ConCatalogos())
             {
                 Form form = NuevoPlan(db, "");
                 Assert.Equal(new[] { "Debe ingresar el tema." }, Ui.Responder(() => form.Pulsar("btnGuardar"), Ui.Aceptar));

@@ -237,14 +237,7 @@ namespace Melvator.Tests
             {
                 CrearTarea(db, "001", "REVISAR TABLERO", "ABRIR", "MEDIR");
                 Form tarea = AbrirEnTarea(db, 0);
-                string reporte = null;
-
-                Ui.Responder(() => tarea.Pulsar("btnImprimir"), ventana =>
-                {
-                    Application.DoEvents();
-                    reporte = ventana.Control<TextBox>("crystalReportViewer1").Text;
-                    ventana.Close();
-                });
+                string reporte = Ui.Imprimir(tarea, "btnImprimir");
 
                 Assert.StartsWith("rptTareas", reporte);
                 foreach (string texto in new[] { "PASO A DE ABRIR", "PASO B DE ABRIR", "PASO A DE MEDIR", "PASO B DE MEDIR" })
