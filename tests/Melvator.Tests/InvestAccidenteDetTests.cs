@@ -71,6 +71,14 @@ namespace Melvator.Tests
             return form;
         }
 
+        // A1 saved, then opened again as `Melvator.exe InvestAccidenteDet 1` opens it.
+        private static Form InvestigacionAbierta(BaseDePrueba db)
+        {
+            Form nueva = InvestigacionDentro(db);
+            Ui.Responder(() => nueva.Pulsar("btnGuardar"), Ui.Aceptar);
+            return db.Abrir("InvestAccidenteDet", "1");
+        }
+
         [Fact]
         public void Nueva_investigacion_dentro_de_la_empresa_se_guarda_con_personas_y_trabajadores()
         {
@@ -119,10 +127,7 @@ namespace Melvator.Tests
         {
             using (BaseDePrueba db = BaseDePrueba.ConCatalogos())
             {
-                Form nueva = InvestigacionDentro(db);
-                Ui.Responder(() => nueva.Pulsar("btnGuardar"), Ui.Aceptar);
-
-                Form form = db.Abrir("InvestAccidenteDet", "1");
+                Form form = InvestigacionAbierta(db);
                 Assert.Equal("CAMBIO DE REPISA", form.Control<TextBox>("txtTrabRealiz").Text);
                 Assert.Equal("MATRIZ - TALLER", form.Control<ComboBox>("cboCentro").Text);
                 Assert.Equal("QUITO", form.Control<ComboBox>("cboCiudad").Text);
@@ -159,9 +164,7 @@ namespace Melvator.Tests
         {
             using (BaseDePrueba db = BaseDePrueba.ConCatalogos())
             {
-                Form nueva = InvestigacionDentro(db);
-                Ui.Responder(() => nueva.Pulsar("btnGuardar"), Ui.Aceptar);
-                Form form = db.Abrir("InvestAccidenteDet", "1");
+                Form form = InvestigacionAbierta(db);
                 Assert.True(form.Control<Button>("btnImprimir").Visible);
                 string reporte = Ui.Imprimir(form, "btnImprimir");
 
