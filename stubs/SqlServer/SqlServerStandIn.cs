@@ -229,11 +229,6 @@ namespace Stubs.SqlServer
             return piezas;
         }
 
-        private static bool EsLiteral(string pieza)
-        {
-            return pieza.Length > 1 && pieza[0] == '\'';
-        }
-
         private string Traducir(string sql)
         {
             // Even indexes are outside literals, odd ones are literals.
@@ -241,9 +236,9 @@ namespace Stubs.SqlServer
             for (int i = 0; i < piezas.Count; i++)
             {
                 string pieza = piezas[i];
-                if (i % 2 == 1 && EsLiteral(pieza))
+                if (i % 2 == 1)
                 {
-                    Match fecha = Fecha.Match(pieza.Substring(1, pieza.Length - 2));
+                    Match fecha = Fecha.Match(pieza.Trim('\''));
                     if (fecha.Success)
                         pieza = "'" + fecha.Groups[3].Value + "-" + fecha.Groups[2].Value + "-" + fecha.Groups[1].Value + fecha.Groups[4].Value + "'";
                 }

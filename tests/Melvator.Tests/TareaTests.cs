@@ -147,7 +147,7 @@ namespace Melvator.Tests
                 Assert.Equal(new object[] { 1L, "ABRIR TABLERO", "CAIDA", "GOLPE", "ARNES", "BARANDA" },
                     new[] { subtarea["orden"], subtarea["descripcion"], subtarea["peligro"], subtarea["riesgo"], subtarea["proteccion_personal"], subtarea["proteccion_colectiva"] });
                 Assert.Equal(new[] { "CORTAR ENERGIA", "ABRIR PUERTA" },
-                    db.Consultar("SELECT descripcion FROM PasoSubTarea WHERE codigo_subtarea = " + subtarea["codigo_subtarea"]).Rows.Cast<DataRow>().Select(r => r[0]));
+                    db.Filas("SELECT descripcion FROM PasoSubTarea WHERE codigo_subtarea = " + subtarea["codigo_subtarea"]));
 
                 // The new row is the stored subtask: editing it at once shows its steps.
                 object[] pasos = null;
@@ -191,7 +191,7 @@ namespace Melvator.Tests
                 Assert.Equal("ELECTRICO", medir["peligro"]);
                 Assert.Equal(2L, medir["orden"]);
                 Assert.Equal(new[] { "PASO B DE MEDIR", "USAR DETECTOR" },
-                    db.Consultar("SELECT descripcion FROM PasoSubTarea WHERE codigo_subtarea = " + medir["codigo_subtarea"]).Rows.Cast<DataRow>().Select(r => r[0]));
+                    db.Filas("SELECT descripcion FROM PasoSubTarea WHERE codigo_subtarea = " + medir["codigo_subtarea"]));
                 Assert.Equal(2L, db.Valor("SELECT COUNT(*) FROM PasoSubTarea WHERE descripcion LIKE '%ABRIR'"));
             }
         }
@@ -207,8 +207,7 @@ namespace Melvator.Tests
 
                 Ui.Responder(() => tarea.Pulsar("btnQuitar"), Ui.Si);
 
-                Assert.Equal(new[] { "ABRIR:1", "CERRAR:2" },
-                    db.Consultar("SELECT descripcion, orden FROM SubTarea ORDER BY orden").Rows.Cast<DataRow>().Select(r => r[0] + ":" + r[1]));
+                Assert.Equal(new[] { "ABRIR|1", "CERRAR|2" }, db.Filas("SELECT descripcion, orden FROM SubTarea ORDER BY orden"));
                 Assert.Equal(0L, db.Valor("SELECT COUNT(*) FROM PasoSubTarea WHERE descripcion LIKE '%MEDIR'"));
                 Assert.Equal(4L, db.Valor("SELECT COUNT(*) FROM PasoSubTarea"));
             }
