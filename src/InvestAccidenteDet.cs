@@ -1719,12 +1719,14 @@ namespace Melvator
 
                     query = "SELECT a.nombre, a.funcion FROM InvAccidentePersona a WHERE a.codigo_accidente = " + this._codigo_accidente.ToString() + " ORDER BY a.nombre";
                     DataTable dtPersonas = DataAccess.ObtenerDataTable(query, this.conexion);
+                    dtPersonas.PrimaryKey = new DataColumn[] { dtPersonas.Columns["nombre"] };
                     this.dtPersonas = dtPersonas;
                     dgvPersonas.DataSource = dtPersonas;
 
                     query = "SELECT a.codigo_trab, b.nombre + ' ' + b.apellido AS trabajador, a.tipo_lesion, a.ubicacion, a.comentario, '' AS descripcion_tipo_lesion " +
                             "FROM InvAccidenteTrab a, Trabajador b WHERE a.codigo_trab = b.codigo_trab AND a.codigo_accidente = " + this._codigo_accidente.ToString() + " ORDER BY b.nombre + ' - ' + b.apellido";
                     DataTable dtTrabajadores = DataAccess.ObtenerDataTable(query, this.conexion);
+                    dtTrabajadores.PrimaryKey = new DataColumn[] { dtTrabajadores.Columns["codigo_trab"] };
                     this.dtTrabajadores = dtTrabajadores.Copy();
                     obtener_descripcion_tipo_lesion();
 
@@ -2131,7 +2133,7 @@ namespace Melvator
                 {
                     //Guardar en la tabla principal de datos de accidente.
                     query = "UPDATE InvAccidente SET fecha = '" + txtFecha.Value.ToString("dd/MM/yyyy") + " " + txtHora.Value.ToString("HH:mm:ss")
-                            + "', lugar = '" + txtLugar.Text.Replace("'", string.Empty).Trim().ToUpper() + "', codigo_ciudad = '" + cboCiudad.SelectedValue.ToString() + "', fecha_investigacion = '" +
+                            + "', codigo_area = '" + codigo_area + "', lugar = '" + txtLugar.Text.Replace("'", string.Empty).Trim().ToUpper() + "', codigo_ciudad = '" + cboCiudad.SelectedValue.ToString() + "', fecha_investigacion = '" +
                             txtFechaInv.Value.ToString("dd/MM/yyyy") + "', trabajo_realizado = '" + txtTrabRealiz.Text.Replace("'", string.Empty).Trim().ToUpper() + "', descripcion = '" + txtDescripcion.Text.Replace("'", string.Empty).Trim().ToUpper() +
                             "', ci_condsubestandar = '" + txtCiCondSub.Text.Replace("'", string.Empty).Trim().ToUpper() + "', ci_actosubestandar = '" + txtCiActosSub.Text.Replace("'", string.Empty).Trim().ToUpper() + "', cb_factortrabajo = '" +
                             txtCbFactTrab.Text.Replace("'", string.Empty).Trim().ToUpper() + "', cb_factorpersonal = '" + txtCbFactPers.Text.Replace("'", string.Empty).Trim().ToUpper() + "', cb_deficitgestion = '" +

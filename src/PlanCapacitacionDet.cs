@@ -684,6 +684,7 @@ namespace Melvator
                      "WHERE a.codigo_area = b.codigo_area AND b.codigo_sucursal = c.codigo_sucursal AND a.codigo_plan = " + this._codigo_plan.ToString() +
                      " ORDER BY c.descripcion, b.descripcion";
                   tabla = DataAccess.ObtenerDataTable(strConsulta, conexion);
+                  tabla.PrimaryKey = new DataColumn[] { tabla.Columns["codigo_area"] };
                   dtCentros = tabla;
 
                   DataAccess.LlenarListBox(tabla, listDetalle, "codigo_area", "descripcion");
@@ -701,6 +702,7 @@ namespace Melvator
                      "WHERE a.codigo_trab = b.codigo_trab AND a.codigo_plan = " + this._codigo_plan.ToString() +
                      " ORDER BY b.nombre + ' ' + b.apellido";
                   tabla = DataAccess.ObtenerDataTable(strConsulta, conexion);
+                  tabla.PrimaryKey = new DataColumn[] { tabla.Columns["codigo_trab"] };
                   dtTrabajadores = tabla;
 
                   DataAccess.LlenarListBox(tabla, listDetalle, "codigo_trab", "trabajador");

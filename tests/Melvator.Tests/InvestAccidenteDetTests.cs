@@ -144,16 +144,19 @@ namespace Melvator.Tests
 
                 Pestana(form, 0);
                 form.Texto("txtDescripcion", "cayo la repisa alta");
+                form.Elegir("cboCentro", "MATRIZ - BODEGA");
                 form.Control<DataGridView>("dgvPersonas").Seleccionar(0);
                 form.Pulsar("btnQuitar");
+                Assert.StartsWith("No se pudo agregar el item.", Ui.Responder(() => AgregarPersona(form, "rosa lara", "jefa"), Ui.Aceptar).Single());
                 Pestana(form, 2);
                 form.Control<DataGridView>("dgvTrabajador").Seleccionar(0);
                 form.Pulsar("btnQuitarTrab");
                 AgregarTrabajador(form, "CARLOS VEGA", "rbTipoLesion3", "Miembro superior");
+                Assert.StartsWith("No se pudo agregar el item.", Ui.Responder(() => AgregarTrabajador(form, "LUIS MORA", "rbTipoLesion2", "Cuello"), Ui.Aceptar).Single());
 
                 Assert.Equal(new[] { "Registro grabado correctamente." }, Ui.Responder(() => form.Pulsar("btnGuardar"), Ui.Aceptar));
 
-                Assert.Equal(new[] { "CAYO LA REPISA ALTA|2" }, db.Filas("SELECT descripcion, codigo_area FROM InvAccidente"));
+                Assert.Equal(new[] { "CAYO LA REPISA ALTA|1" }, db.Filas("SELECT descripcion, codigo_area FROM InvAccidente"));
                 Assert.Equal(new[] { "1|ROSA LARA|SUPERVISORA" }, db.Filas("SELECT * FROM InvAccidentePersona"));
                 Assert.Equal(new[] { "1|2|M||", "1|3|T|MIEMBRO SUPERIOR|" }, db.Filas("SELECT * FROM InvAccidenteTrab ORDER BY codigo_trab"));
             }

@@ -93,11 +93,15 @@ namespace Melvator.Tests
                 Assert.Equal("Pendiente", form.Control<ComboBox>("cboEstado").Text);
                 Assert.True(form.Control<RadioButton>("rbPartic2").Checked);
                 Assert.Equal(new object[] { "MATRIZ - BODEGA", "MATRIZ - TALLER" }, Lista(form));
+                Assert.StartsWith("No se pudo agregar el item.", Ui.Responder(() => Agregar(form, "cboCentroArea", "MATRIZ - BODEGA"), Ui.Aceptar).Single());
 
                 form.Elegir("cboEstado", "Realizado");
                 form.Control<RadioButton>("rbPartic3").Checked = true;
                 Assert.Empty(Lista(form));
                 Agregar(form, "cboTrabajador", "LUIS MORA");
+                Guardar(form);
+                form = db.Abrir("PlanCapacitacionDet", "1");
+                Assert.StartsWith("No se pudo agregar el item.", Ui.Responder(() => Agregar(form, "cboTrabajador", "LUIS MORA"), Ui.Aceptar).Single());
                 Guardar(form);
 
                 Assert.Equal(new[] { "P|R" }, db.Filas("SELECT bd_participante, estado FROM PlanCapacitacion"));
