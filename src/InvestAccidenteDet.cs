@@ -2234,8 +2234,9 @@ namespace Melvator
                     MessageBox.Show("No hay registros para imprimir.", "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {

@@ -523,8 +523,8 @@ namespace Melvator
             txtFechaFin.Value = System.DateTime.Today;
             txtHoraFin.Value = Convert.ToDateTime("08:00");
             cboEstado.SelectedIndex = 0;
-            cboCentroArea.SelectedIndex = 0;
-            cboTrabajador.SelectedIndex = 0;
+            cboCentroArea.SelectedIndex = cboCentroArea.Items.Count > 0 ? 0 : -1;
+            cboTrabajador.SelectedIndex = cboTrabajador.Items.Count > 0 ? 0 : -1;
          }
          else if (modo == Melvator.Modo.Edicion)
          {
@@ -848,7 +848,7 @@ namespace Melvator
                return false;
             }
 
-            if (txtFechaFin.Value < txtFechaInicio.Value)
+            if (txtFechaFin.Value.Date + txtHoraFin.Value.TimeOfDay < txtFechaInicio.Value.Date + txtHoraInicio.Value.TimeOfDay)
             {
                MessageBox.Show("La fecha de fin debe ser mayor a la fecha de inicio.", "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                txtFechaFin.Focus();

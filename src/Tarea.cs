@@ -406,7 +406,8 @@ namespace Melvator
 
         private void dgvGeneral_CellClick(object sender, DataGridViewCellEventArgs e)
         {
-            this.consultar_registro(e.RowIndex);
+            if (e.RowIndex >= 0)
+                this.consultar_registro(e.RowIndex);
         }
 
         private void dgvGeneral_CellEnter(object sender, DataGridViewCellEventArgs e)
@@ -467,8 +468,9 @@ namespace Melvator
                 string query = "SELECT ISNULL(MAX(codigo_interno) + 1, 1) FROM TareaCab";
                 return DataAccess.EjecutarScalar(query, this.conexion).ToString().PadLeft(3, '0');
             }
-            catch
+            catch (Exception ex)
             {
+                int num = (int)MessageBox.Show(ex.Message, "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return string.Empty;
             }
         }
@@ -654,17 +656,17 @@ namespace Melvator
                     ulong num2 = Convert.ToUInt64(this.dtSubTareas.Rows[this.dgvSubtarea.SelectedRows[0].Index]["codigo_subtarea"]);
                     if (MessageBox.Show("¿Está seguro que desea eliminar esta subtarea?", "MELVATOR", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
                         return;
+                    string query;
+                    query = "DELETE FROM PasoSubTarea WHERE codigo_subtarea = " + num2.ToString();
+                    DataAccess.EjecutarQuery(query, this.conexion);
+                    query = "DELETE FROM SubTarea WHERE codigo_subtarea = " + num2.ToString();
+                    DataAccess.EjecutarQuery(query, this.conexion);
                     DataTable dataTable = this.dtSubTareas.Copy();
                     dataTable.Rows.RemoveAt(this.dgvSubtarea.SelectedRows[0].Index);
                     dataTable.AcceptChanges();
                     this.dgvSubtarea.DataSource = (object)dataTable;
                     this.dtSubTareas = dataTable;
                     this.reindexar_subtareas();
-                    string query;
-                    query = "DELETE FROM PasoSubTarea WHERE codigo_subtarea = " + num2.ToString();
-                    DataAccess.EjecutarQuery(query, this.conexion);
-                    query = "DELETE FROM SubTarea WHERE codigo_subtarea = " + num2.ToString();
-                    DataAccess.EjecutarQuery(query, this.conexion);
                     foreach (DataRow dataRow in this.dtSubTareas.Rows)
                     {
                         query = "UPDATE SubTarea SET orden = '" + escapar_texto(dataRow["orden"].ToString()) + "' WHERE codigo_subtarea = " + dataRow["codigo_subtarea"].ToString();
@@ -672,8 +674,9 @@ namespace Melvator
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                int num1 = (int)MessageBox.Show(ex.Message, "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
 
@@ -761,8 +764,9 @@ namespace Melvator
                     int num = (int)MessageBox.Show("No hay registros para imprimir.", "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                int num = (int)MessageBox.Show(ex.Message, "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
             finally
             {

@@ -210,6 +210,13 @@ namespace Melvator.Tests
                 Assert.Equal(new[] { "ABRIR|1", "CERRAR|2" }, db.Filas("SELECT descripcion, orden FROM SubTarea ORDER BY orden"));
                 Assert.Equal(0L, db.Valor("SELECT COUNT(*) FROM PasoSubTarea WHERE descripcion LIKE '%MEDIR'"));
                 Assert.Equal(4L, db.Valor("SELECT COUNT(*) FROM PasoSubTarea"));
+
+                // When the database fails, the user is told and the subtask stays listed.
+                db.Ejecutar("DROP TABLE PasoSubTarea");
+                tarea.Control<DataGridView>("dgvSubtarea").Seleccionar(0);
+                Assert.Contains("PasoSubTarea", Ui.Responder(() => tarea.Pulsar("btnQuitar"), Ui.Si, Ui.Aceptar)[1]);
+                Assert.Equal(2, ((Tarea)tarea).dtSubTareas.Rows.Count);
+                Assert.Equal(2L, db.Valor("SELECT COUNT(*) FROM SubTarea"));
             }
         }
 
