@@ -122,7 +122,7 @@ namespace Melvator
             this.Controls.AddRange(new Control[] { this.lblTarea, this.txtTarea, this.lblSubtarea, this.txtSubtarea, this.lblPeligros, this.txtPeligros, this.lblRiesgos, this.txtRiesgos, this.lblProtPersonal, this.txtProtPersonal, this.lblProtColectiva, this.txtProtColectiva, this.lblPaso, this.txtPaso, this.btnAgregar, this.btnQuitar, this.listPasos, this.btnGuardar, this.btnSalir });
             this.AutoScaleDimensions = new SizeF(6f, 13f);
             this.AutoScaleMode = AutoScaleMode.Font;
-            this.CancelButton = (IButtonControl)this.btnSalir;
+            this.CancelButton = this.btnSalir;
             this.ClientSize = new Size(515, 427);
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
@@ -150,11 +150,11 @@ namespace Melvator
             {
                 DataTable dataTable = DataAccess.ObtenerDataTable("SELECT descripcion FROM PasoSubTarea WHERE codigo_subtarea = @p0", this.conexion, (long)this._codigo_subtarea);
                 foreach (DataRow dataRow in dataTable.Rows)
-                    this.listPasos.Items.Add((object)dataRow["descripcion"].ToString());
+                    this.listPasos.Items.Add(dataRow["descripcion"].ToString());
             }
             catch (Exception ex)
             {
-                int num = (int)MessageBox.Show(ex.Message, "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(ex.Message, "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
 
@@ -162,11 +162,11 @@ namespace Melvator
         {
             if (this.txtPaso.Text.Trim() == string.Empty)
             {
-                int num = (int)MessageBox.Show("Debe ingresar el paso.", "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                MessageBox.Show("Debe ingresar el paso.", "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 this.txtPaso.Focus();
                 return;
             }
-            this.listPasos.Items.Add((object)this.txtPaso.Text.Trim().ToUpper());
+            this.listPasos.Items.Add(this.txtPaso.Text.Trim().ToUpper());
             this.txtPaso.Text = string.Empty;
             this.txtPaso.Focus();
         }
@@ -175,7 +175,7 @@ namespace Melvator
         {
             if (this.listPasos.SelectedIndex < 0)
             {
-                int num = (int)MessageBox.Show("Debe seleccionar un paso para poderlo quitar.", "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                MessageBox.Show("Debe seleccionar un paso para poderlo quitar.", "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
             }
             this.listPasos.Items.RemoveAt(this.listPasos.SelectedIndex);
@@ -185,7 +185,7 @@ namespace Melvator
         {
             if (this.txtSubtarea.Text.Trim() == string.Empty)
             {
-                int num = (int)MessageBox.Show("Debe ingresar la descripción de la subtarea.", "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                MessageBox.Show("Debe ingresar la descripción de la subtarea.", "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 this.txtSubtarea.Focus();
                 return;
             }

@@ -52,7 +52,7 @@ namespace Melvator
 
         private void InitializeComponent()
         {
-            this.components = (IContainer)new System.ComponentModel.Container();
+            this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager componentResourceManager = new System.ComponentModel.ComponentResourceManager(typeof(Tarea));
             this.lblBuscar = new Label();
             this.cboBuscar = new ComboBox();
@@ -95,11 +95,9 @@ namespace Melvator
             this.lblBuscar.Text = "Buscar por:";
             this.cboBuscar.DropDownStyle = ComboBoxStyle.DropDownList;
             this.cboBuscar.FormattingEnabled = true;
-            this.cboBuscar.Items.AddRange(new object[2]
-            {
-        (object) "Descripción",
-        (object) "Código"
-            });
+            this.cboBuscar.Items.AddRange(new object[] {
+            "Descripción",
+            "Código"});
             this.cboBuscar.Location = new Point(93, 14);
             this.cboBuscar.Name = "cboBuscar";
             this.cboBuscar.Size = new Size(135, 21);
@@ -111,7 +109,7 @@ namespace Melvator
             this.txtBuscar.TextChanged += new EventHandler(this.txtBuscar_TextChanged);
             this.dgvGeneral.AllowUserToResizeRows = false;
             this.dgvGeneral.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-            this.dgvGeneral.Columns.AddRange((DataGridViewColumn)this.codigo_tarea, (DataGridViewColumn)this.codigo_interno, (DataGridViewColumn)this.descripcion, (DataGridViewColumn)this.lugar_realizacion);
+            this.dgvGeneral.Columns.AddRange(this.codigo_tarea, this.codigo_interno, this.descripcion, this.lugar_realizacion);
             this.dgvGeneral.Location = new Point(17, 42);
             this.dgvGeneral.MultiSelect = false;
             this.dgvGeneral.Name = "dgvGeneral";
@@ -150,7 +148,7 @@ namespace Melvator
             this.btnNuevo.TabIndex = 4;
             this.btnNuevo.Text = "Nuevo";
             this.btnNuevo.TextAlign = ContentAlignment.BottomCenter;
-            this.toolTip1.SetToolTip((Control)this.btnNuevo, "Crear una nueva tarea");
+            this.toolTip1.SetToolTip(this.btnNuevo, "Crear una nueva tarea");
             this.btnNuevo.UseVisualStyleBackColor = true;
             this.btnNuevo.Click += new EventHandler(this.btnNuevo_Click);
             this.imageList1.ImageStream = (ImageListStreamer)componentResourceManager.GetObject("imageList1.ImageStream");
@@ -167,7 +165,7 @@ namespace Melvator
             this.btnSubtarea.Size = new Size(75, 50);
             this.btnSubtarea.TabIndex = 9;
             this.btnSubtarea.Text = "Nueva subtarea";
-            this.toolTip1.SetToolTip((Control)this.btnSubtarea, "Crear una nueva subtarea");
+            this.toolTip1.SetToolTip(this.btnSubtarea, "Crear una nueva subtarea");
             this.btnSubtarea.UseVisualStyleBackColor = true;
             this.btnSubtarea.Click += new EventHandler(this.btnSubtarea_Click);
             this.btnQuitar.Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, (byte)0);
@@ -178,7 +176,7 @@ namespace Melvator
             this.btnQuitar.Size = new Size(75, 50);
             this.btnQuitar.TabIndex = 11;
             this.btnQuitar.Text = "Quitar subtarea";
-            this.toolTip1.SetToolTip((Control)this.btnQuitar, "Quitar una subtarea");
+            this.toolTip1.SetToolTip(this.btnQuitar, "Quitar una subtarea");
             this.btnQuitar.UseVisualStyleBackColor = true;
             this.btnQuitar.Click += new EventHandler(this.btnQuitar_Click);
             this.btnGuardar.Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, (byte)0);
@@ -191,7 +189,7 @@ namespace Melvator
             this.btnGuardar.TabIndex = 12;
             this.btnGuardar.Text = "Guardar";
             this.btnGuardar.TextAlign = ContentAlignment.BottomCenter;
-            this.toolTip1.SetToolTip((Control)this.btnGuardar, "Guardar el registro de una tarea con sus subtareas y pasos");
+            this.toolTip1.SetToolTip(this.btnGuardar, "Guardar el registro de una tarea con sus subtareas y pasos");
             this.btnGuardar.UseVisualStyleBackColor = true;
             this.btnGuardar.Click += new EventHandler(this.btnGuardar_Click);
             this.btnSalir.DialogResult = DialogResult.Cancel;
@@ -205,7 +203,7 @@ namespace Melvator
             this.btnSalir.TabIndex = 14;
             this.btnSalir.Text = "Salir";
             this.btnSalir.TextAlign = ContentAlignment.BottomCenter;
-            this.toolTip1.SetToolTip((Control)this.btnSalir, "Salir");
+            this.toolTip1.SetToolTip(this.btnSalir, "Salir");
             this.btnSalir.UseVisualStyleBackColor = true;
             this.btnSalir.Click += new EventHandler(this.btnSalir_Click);
             this.btnEditar.Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, (byte)0);
@@ -216,20 +214,20 @@ namespace Melvator
             this.btnEditar.Size = new Size(75, 50);
             this.btnEditar.TabIndex = 10;
             this.btnEditar.Text = "Editar subtarea";
-            this.toolTip1.SetToolTip((Control)this.btnEditar, "Editar la subtarea seleccionada");
+            this.toolTip1.SetToolTip(this.btnEditar, "Editar la subtarea seleccionada");
             this.btnEditar.UseVisualStyleBackColor = true;
             this.btnEditar.Click += new EventHandler(this.btnEditar_Click);
-            this.groupBox1.Controls.Add((Control)this.btnEditar);
-            this.groupBox1.Controls.Add((Control)this.txtLugar);
-            this.groupBox1.Controls.Add((Control)this.lblLugar);
-            this.groupBox1.Controls.Add((Control)this.btnQuitar);
-            this.groupBox1.Controls.Add((Control)this.btnSubtarea);
-            this.groupBox1.Controls.Add((Control)this.dgvSubtarea);
-            this.groupBox1.Controls.Add((Control)this.lblSubtarea);
-            this.groupBox1.Controls.Add((Control)this.txtDescripcion);
-            this.groupBox1.Controls.Add((Control)this.lblDescripcion);
-            this.groupBox1.Controls.Add((Control)this.txtCodigo);
-            this.groupBox1.Controls.Add((Control)this.lblCodigo);
+            this.groupBox1.Controls.Add(this.btnEditar);
+            this.groupBox1.Controls.Add(this.txtLugar);
+            this.groupBox1.Controls.Add(this.lblLugar);
+            this.groupBox1.Controls.Add(this.btnQuitar);
+            this.groupBox1.Controls.Add(this.btnSubtarea);
+            this.groupBox1.Controls.Add(this.dgvSubtarea);
+            this.groupBox1.Controls.Add(this.lblSubtarea);
+            this.groupBox1.Controls.Add(this.txtDescripcion);
+            this.groupBox1.Controls.Add(this.lblDescripcion);
+            this.groupBox1.Controls.Add(this.txtCodigo);
+            this.groupBox1.Controls.Add(this.lblCodigo);
             this.groupBox1.Location = new Point(17, 225);
             this.groupBox1.Name = "groupBox1";
             this.groupBox1.Size = new Size(525, 269);
@@ -252,7 +250,7 @@ namespace Melvator
             this.lblLugar.Text = "Lugar:";
             this.dgvSubtarea.AllowUserToResizeRows = false;
             this.dgvSubtarea.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-            this.dgvSubtarea.Columns.AddRange((DataGridViewColumn)this.orden, (DataGridViewColumn)this.descripcion_subtarea);
+            this.dgvSubtarea.Columns.AddRange(this.orden, this.descripcion_subtarea);
             this.dgvSubtarea.Location = new Point(90, 99);
             this.dgvSubtarea.MultiSelect = false;
             this.dgvSubtarea.Name = "dgvSubtarea";
@@ -317,22 +315,22 @@ namespace Melvator
             this.btnImprimir.TabIndex = 13;
             this.btnImprimir.Text = "Imprimir";
             this.btnImprimir.TextAlign = ContentAlignment.BottomCenter;
-            this.toolTip1.SetToolTip((Control)this.btnImprimir, "Imprimir");
+            this.toolTip1.SetToolTip(this.btnImprimir, "Imprimir");
             this.btnImprimir.UseVisualStyleBackColor = true;
             this.btnImprimir.Click += new EventHandler(this.btnImprimir_Click);
             this.AutoScaleDimensions = new SizeF(6f, 13f);
             this.AutoScaleMode = AutoScaleMode.Font;
-            this.CancelButton = (IButtonControl)this.btnSalir;
+            this.CancelButton = this.btnSalir;
             this.ClientSize = new Size(557, 555);
-            this.Controls.Add((Control)this.btnImprimir);
-            this.Controls.Add((Control)this.btnGuardar);
-            this.Controls.Add((Control)this.btnSalir);
-            this.Controls.Add((Control)this.groupBox1);
-            this.Controls.Add((Control)this.btnNuevo);
-            this.Controls.Add((Control)this.dgvGeneral);
-            this.Controls.Add((Control)this.txtBuscar);
-            this.Controls.Add((Control)this.cboBuscar);
-            this.Controls.Add((Control)this.lblBuscar);
+            this.Controls.Add(this.btnImprimir);
+            this.Controls.Add(this.btnGuardar);
+            this.Controls.Add(this.btnSalir);
+            this.Controls.Add(this.groupBox1);
+            this.Controls.Add(this.btnNuevo);
+            this.Controls.Add(this.dgvGeneral);
+            this.Controls.Add(this.txtBuscar);
+            this.Controls.Add(this.cboBuscar);
+            this.Controls.Add(this.lblBuscar);
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
@@ -396,11 +394,11 @@ namespace Melvator
                     query = query + " WHERE " + str1 + " LIKE '%" + escapar_texto(this.txtBuscar.Text.Trim()) + "%'";
                 }
                 DataTable data = DataAccess.ObtenerDataTable(query, this.conexion);
-                this.dgvGeneral.DataSource = (object)data;
+                this.dgvGeneral.DataSource = data;
             }
             catch (Exception ex)
             {
-                int num = (int)MessageBox.Show(ex.Message, "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(ex.Message, "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
 
@@ -450,14 +448,14 @@ namespace Melvator
                         this.txtLugar.Text = dataRow["lugar_realizacion"].ToString();
                         if (dataRow.IsNull("codigo_subtarea"))
                             dataTable.Rows.Remove(dataRow);
-                        this.dgvSubtarea.DataSource = (object)dataTable;
+                        this.dgvSubtarea.DataSource = dataTable;
                         this.dtSubTareas = dataTable;
                     }
                 }
             }
             catch (Exception ex)
             {
-                int num = (int)MessageBox.Show(ex.Message, "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(ex.Message, "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
 
@@ -470,7 +468,7 @@ namespace Melvator
             }
             catch (Exception ex)
             {
-                int num = (int)MessageBox.Show(ex.Message, "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(ex.Message, "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return string.Empty;
             }
         }
@@ -490,7 +488,7 @@ namespace Melvator
             this.txtDescripcion.Text = string.Empty;
             this.txtLugar.Text = string.Empty;
             this.crear_data_table();
-            this.dgvSubtarea.DataSource = (object)this.dtSubTareas;
+            this.dgvSubtarea.DataSource = this.dtSubTareas;
             this.txtDescripcion.Focus();
         }
 
@@ -517,12 +515,12 @@ namespace Melvator
                 DataTable dtSubTareas = this.dtSubTareas;
                 foreach (DataRow dataRow in dtSubTareas.Rows)
                 {
-                    dataRow["orden"] = (object)num;
+                    dataRow["orden"] = num;
                     ++num;
                 }
                 dtSubTareas.AcceptChanges();
                 this.dtSubTareas = dtSubTareas;
-                this.dgvSubtarea.DataSource = (object)dtSubTareas;
+                this.dgvSubtarea.DataSource = dtSubTareas;
             }
             catch
             {
@@ -535,7 +533,7 @@ namespace Melvator
             {
                 if (this.txtDescripcion.Text.Trim() == string.Empty)
                 {
-                    int num1 = (int)MessageBox.Show("Debe ingresar la descripción de la tarea.", "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show("Debe ingresar la descripción de la tarea.", "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
                 else
                 {
@@ -547,21 +545,21 @@ namespace Melvator
                         return;
                     DataTable dataTable = this.dtSubTareas.Copy();
                     DataRow row = dataTable.NewRow();
-                    row["codigo_subtarea"] = (object)"0";
-                    row["orden"] = (object)"0";
-                    row["descripcion_subtarea"] = (object)subTarea.nombre_subtarea;
-                    row["peligro"] = (object)subTarea.peligros;
-                    row["riesgo"] = (object)subTarea.riesgos;
-                    row["proteccion_personal"] = (object)subTarea.prot_personal;
-                    row["proteccion_colectiva"] = (object)subTarea.prot_colectiva;
+                    row["codigo_subtarea"] = "0";
+                    row["orden"] = "0";
+                    row["descripcion_subtarea"] = subTarea.nombre_subtarea;
+                    row["peligro"] = subTarea.peligros;
+                    row["riesgo"] = subTarea.riesgos;
+                    row["proteccion_personal"] = subTarea.prot_personal;
+                    row["proteccion_colectiva"] = subTarea.prot_colectiva;
                     dataTable.Rows.Add(row);
                     dataTable.AcceptChanges();
-                    this.dgvSubtarea.DataSource = (object)dataTable;
+                    this.dgvSubtarea.DataSource = dataTable;
                     this.dtSubTareas = dataTable;
                     this.reindexar_subtareas();
                     string str1 = "INSERT INTO SubTarea VALUES (" + this._codigo_tarea.ToString() + ", '" + escapar_texto(row["orden"].ToString()) + "', '" + escapar_texto(row["descripcion_subtarea"].ToString()) + "', '" + escapar_texto(row["peligro"].ToString()) + "', '" + escapar_texto(row["riesgo"].ToString()) + "', '" + escapar_texto(row["proteccion_personal"].ToString()) + "', '" + escapar_texto(row["proteccion_colectiva"].ToString()) + "') SELECT @@IDENTITY";
                     int num2 = Convert.ToInt32(DataAccess.EjecutarScalar(str1, this.conexion));
-                    row["codigo_subtarea"] = (object)num2;
+                    row["codigo_subtarea"] = num2;
                     foreach (string paso in subTarea.pasos)
                     {
                         string query = "INSERT INTO PasoSubTarea VALUES (" + num2.ToString() + ", '" + escapar_texto(paso) + "')";
@@ -571,7 +569,7 @@ namespace Melvator
             }
             catch (Exception ex)
             {
-                int num1 = (int)MessageBox.Show("Registro no pudo ser grabado. " + ex.Message, "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show("Registro no pudo ser grabado. " + ex.Message, "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
 
@@ -581,15 +579,15 @@ namespace Melvator
             {
                 if (this.txtDescripcion.Text.Trim() == string.Empty)
                 {
-                    int num1 = (int)MessageBox.Show("Debe ingresar la descripción de la tarea.", "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show("Debe ingresar la descripción de la tarea.", "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
                 else if (this.dgvSubtarea.SelectedRows.Count == 0)
                 {
-                    int num1 = (int)MessageBox.Show("Debe seleccionar una subtarea para poderla editar.", "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show("Debe seleccionar una subtarea para poderla editar.", "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
                 else if (this.dgvSubtarea.SelectedRows[0].Index == this.dtSubTareas.Rows.Count)
                 {
-                    int num1 = (int)MessageBox.Show("Debe seleccionar una subtarea para poderla editar.", "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show("Debe seleccionar una subtarea para poderla editar.", "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
                 else
                 {
@@ -609,13 +607,13 @@ namespace Melvator
                         return;
                     DataTable dataTable = this.dtSubTareas.Copy();
                     DataRow row = dataTable.Rows[this.dgvSubtarea.SelectedRows[0].Index];
-                    row["descripcion_subtarea"] = (object)subTarea.nombre_subtarea;
-                    row["peligro"] = (object)subTarea.peligros;
-                    row["riesgo"] = (object)subTarea.riesgos;
-                    row["proteccion_personal"] = (object)subTarea.prot_personal;
-                    row["proteccion_colectiva"] = (object)subTarea.prot_colectiva;
+                    row["descripcion_subtarea"] = subTarea.nombre_subtarea;
+                    row["peligro"] = subTarea.peligros;
+                    row["riesgo"] = subTarea.riesgos;
+                    row["proteccion_personal"] = subTarea.prot_personal;
+                    row["proteccion_colectiva"] = subTarea.prot_colectiva;
                     dataTable.AcceptChanges();
-                    this.dgvSubtarea.DataSource = (object)dataTable;
+                    this.dgvSubtarea.DataSource = dataTable;
                     this.dtSubTareas = dataTable;
                     this.reindexar_subtareas();
                     string str = "UPDATE SubTarea SET orden = '" + escapar_texto(row["orden"].ToString()) + "', descripcion = '" + escapar_texto(row["descripcion_subtarea"].ToString()) + "', peligro = '" + escapar_texto(row["peligro"].ToString()) + "', riesgo = '" + escapar_texto(row["riesgo"].ToString()) + "', proteccion_personal = '" + escapar_texto(row["proteccion_personal"].ToString()) + "', proteccion_colectiva = '" + escapar_texto(row["proteccion_colectiva"].ToString()) + "' WHERE codigo_subtarea = " + num2.ToString();
@@ -631,7 +629,7 @@ namespace Melvator
             }
             catch (Exception ex)
             {
-                int num1 = (int)MessageBox.Show("Registro no pudo ser grabado. " + ex.Message, "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show("Registro no pudo ser grabado. " + ex.Message, "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
 
@@ -641,15 +639,15 @@ namespace Melvator
             {
                 if (this.dgvSubtarea.SelectedRows.Count == 0)
                 {
-                    int num1 = (int)MessageBox.Show("Debe seleccionar una subtarea para poderla quitar.", "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show("Debe seleccionar una subtarea para poderla quitar.", "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
                 else if (this.dgvSubtarea.Rows[this.dgvSubtarea.SelectedRows[0].Index].Cells[0].Value == null)
                 {
-                    int num1 = (int)MessageBox.Show("Debe seleccionar una subtarea para poderla quitar.", "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show("Debe seleccionar una subtarea para poderla quitar.", "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
                 else if (this.dgvSubtarea.Rows[this.dgvSubtarea.SelectedRows[0].Index].Cells[0].Value.ToString().Trim() == string.Empty)
                 {
-                    int num1 = (int)MessageBox.Show("Debe seleccionar una subtarea para poderla quitar.", "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show("Debe seleccionar una subtarea para poderla quitar.", "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
                 else
                 {
@@ -664,7 +662,7 @@ namespace Melvator
                     DataTable dataTable = this.dtSubTareas.Copy();
                     dataTable.Rows.RemoveAt(this.dgvSubtarea.SelectedRows[0].Index);
                     dataTable.AcceptChanges();
-                    this.dgvSubtarea.DataSource = (object)dataTable;
+                    this.dgvSubtarea.DataSource = dataTable;
                     this.dtSubTareas = dataTable;
                     this.reindexar_subtareas();
                     foreach (DataRow dataRow in this.dtSubTareas.Rows)
@@ -676,7 +674,7 @@ namespace Melvator
             }
             catch (Exception ex)
             {
-                int num1 = (int)MessageBox.Show(ex.Message, "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(ex.Message, "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
 
@@ -686,22 +684,22 @@ namespace Melvator
             {
                 if (this.txtCodigo.Text.Trim() == string.Empty)
                 {
-                    int num1 = (int)MessageBox.Show("Debe primero hacer clic en el botón Nuevo.", "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    MessageBox.Show("Debe primero hacer clic en el botón Nuevo.", "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return false;
                 }
                 if (this.txtDescripcion.Text.Trim() == string.Empty)
                 {
-                    int num1 = (int)MessageBox.Show("Debe ingresar la descripción.", "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    MessageBox.Show("Debe ingresar la descripción.", "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return false;
                 }
                 if (this.txtLugar.Text.Trim() == string.Empty)
                 {
-                    int num1 = (int)MessageBox.Show("Debe ingresar el lugar.", "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    MessageBox.Show("Debe ingresar el lugar.", "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return false;
                 }
                 if (this.dtSubTareas.Rows.Count == 0 && this.modo == Modo.Edicion)
                 {
-                    int num1 = (int)MessageBox.Show("Debe ingresar una subtarea por lo menos.", "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    MessageBox.Show("Debe ingresar una subtarea por lo menos.", "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return false;
                 }
                 string query;
@@ -721,7 +719,7 @@ namespace Melvator
             }
             catch (Exception ex)
             {
-                int num = (int)MessageBox.Show("Registro no pudo ser grabado. " + ex.Message, "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show("Registro no pudo ser grabado. " + ex.Message, "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return false;
             }
         }
@@ -740,7 +738,7 @@ namespace Melvator
         {
             if (MessageBox.Show(this.modo == Modo.Nuevo ? "¿Está seguro que desea crear el registro?" : "¿Está seguro que desea guardar los cambios?", "MELVATOR", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes || !this.guardar_registro())
                 return;
-            int num = (int)MessageBox.Show("Registro grabado correctamente.", "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show("Registro grabado correctamente.", "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             this.limpiar_controles();
             this.buscar_registros();
         }
@@ -761,12 +759,12 @@ namespace Melvator
                 }
                 else
                 {
-                    int num = (int)MessageBox.Show("No hay registros para imprimir.", "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    MessageBox.Show("No hay registros para imprimir.", "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 }
             }
             catch (Exception ex)
             {
-                int num = (int)MessageBox.Show(ex.Message, "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(ex.Message, "MELVATOR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
             finally
             {
