@@ -375,23 +375,23 @@ namespace Melvator
         {
             try
             {
-                string str1 = string.Empty;
+                string campo = string.Empty;
                 string query = "SELECT a.codigo_tarea, a.codigo_interno, a.descripcion, a.lugar_realizacion FROM TareaCab a";
                 if (!string.IsNullOrEmpty(this.txtBuscar.Text.Trim()))
                 {
                     switch (this.cboBuscar.SelectedIndex)
                     {
                         case 0:
-                            str1 = "a.descripcion";
+                            campo = "a.descripcion";
                             break;
                         case 1:
-                            str1 = "a.codigo_interno";
+                            campo = "a.codigo_interno";
                             break;
                         default:
-                            str1 = "a.descripcion";
+                            campo = "a.descripcion";
                             break;
                     }
-                    query = query + " WHERE " + str1 + " LIKE '%" + escapar_texto(this.txtBuscar.Text.Trim()) + "%'";
+                    query = query + " WHERE " + campo + " LIKE '%" + escapar_texto(this.txtBuscar.Text.Trim()) + "%'";
                 }
                 DataTable data = DataAccess.ObtenerDataTable(query, this.conexion);
                 this.dgvGeneral.DataSource = data;
@@ -511,12 +511,12 @@ namespace Melvator
         {
             try
             {
-                int num = 1;
+                int numero_orden = 1;
                 DataTable dtSubTareas = this.dtSubTareas;
                 foreach (DataRow dataRow in dtSubTareas.Rows)
                 {
-                    dataRow["orden"] = num;
-                    ++num;
+                    dataRow["orden"] = numero_orden;
+                    ++numero_orden;
                 }
                 dtSubTareas.AcceptChanges();
                 this.dtSubTareas = dtSubTareas;
@@ -557,12 +557,12 @@ namespace Melvator
                     this.dgvSubtarea.DataSource = dataTable;
                     this.dtSubTareas = dataTable;
                     this.reindexar_subtareas();
-                    string str1 = "INSERT INTO SubTarea VALUES (" + this._codigo_tarea.ToString() + ", '" + escapar_texto(row["orden"].ToString()) + "', '" + escapar_texto(row["descripcion_subtarea"].ToString()) + "', '" + escapar_texto(row["peligro"].ToString()) + "', '" + escapar_texto(row["riesgo"].ToString()) + "', '" + escapar_texto(row["proteccion_personal"].ToString()) + "', '" + escapar_texto(row["proteccion_colectiva"].ToString()) + "') SELECT @@IDENTITY";
-                    int num2 = Convert.ToInt32(DataAccess.EjecutarScalar(str1, this.conexion));
-                    row["codigo_subtarea"] = num2;
+                    string query_subtarea = "INSERT INTO SubTarea VALUES (" + this._codigo_tarea.ToString() + ", '" + escapar_texto(row["orden"].ToString()) + "', '" + escapar_texto(row["descripcion_subtarea"].ToString()) + "', '" + escapar_texto(row["peligro"].ToString()) + "', '" + escapar_texto(row["riesgo"].ToString()) + "', '" + escapar_texto(row["proteccion_personal"].ToString()) + "', '" + escapar_texto(row["proteccion_colectiva"].ToString()) + "') SELECT @@IDENTITY";
+                    int codigo_subtarea = Convert.ToInt32(DataAccess.EjecutarScalar(query_subtarea, this.conexion));
+                    row["codigo_subtarea"] = codigo_subtarea;
                     foreach (string paso in subTarea.pasos)
                     {
-                        string query = "INSERT INTO PasoSubTarea VALUES (" + num2.ToString() + ", '" + escapar_texto(paso) + "')";
+                        string query = "INSERT INTO PasoSubTarea VALUES (" + codigo_subtarea.ToString() + ", '" + escapar_texto(paso) + "')";
                         DataAccess.EjecutarQuery(query, this.conexion);
                     }
                 }
@@ -591,10 +591,10 @@ namespace Melvator
                 }
                 else
                 {
-                    ulong num2 = Convert.ToUInt64(this.dtSubTareas.Rows[this.dgvSubtarea.SelectedRows[0].Index]["codigo_subtarea"]);
+                    ulong codigo_subtarea = Convert.ToUInt64(this.dtSubTareas.Rows[this.dgvSubtarea.SelectedRows[0].Index]["codigo_subtarea"]);
                     SubTarea subTarea = new SubTarea();
                     subTarea.conexion = this.conexion;
-                    subTarea._codigo_subtarea = num2;
+                    subTarea._codigo_subtarea = codigo_subtarea;
                     subTarea.nombre_tarea = this.txtDescripcion.Text.Trim().ToUpper();
                     subTarea.nombre_subtarea = this.dgvSubtarea.Rows[this.dgvSubtarea.SelectedRows[0].Index].Cells["descripcion_subtarea"].Value.ToString();
                     subTarea.peligros = this.dgvSubtarea.Rows[this.dgvSubtarea.SelectedRows[0].Index].Cells["peligro"].Value.ToString();
@@ -616,14 +616,14 @@ namespace Melvator
                     this.dgvSubtarea.DataSource = dataTable;
                     this.dtSubTareas = dataTable;
                     this.reindexar_subtareas();
-                    string str = "UPDATE SubTarea SET orden = '" + escapar_texto(row["orden"].ToString()) + "', descripcion = '" + escapar_texto(row["descripcion_subtarea"].ToString()) + "', peligro = '" + escapar_texto(row["peligro"].ToString()) + "', riesgo = '" + escapar_texto(row["riesgo"].ToString()) + "', proteccion_personal = '" + escapar_texto(row["proteccion_personal"].ToString()) + "', proteccion_colectiva = '" + escapar_texto(row["proteccion_colectiva"].ToString()) + "' WHERE codigo_subtarea = " + num2.ToString();
-                    DataAccess.EjecutarQuery(str, this.conexion);
-                    string query1 = "DELETE FROM PasoSubTarea WHERE codigo_subtarea = " + num2.ToString();
-                    DataAccess.EjecutarQuery(query1, this.conexion);
+                    string query_subtarea = "UPDATE SubTarea SET orden = '" + escapar_texto(row["orden"].ToString()) + "', descripcion = '" + escapar_texto(row["descripcion_subtarea"].ToString()) + "', peligro = '" + escapar_texto(row["peligro"].ToString()) + "', riesgo = '" + escapar_texto(row["riesgo"].ToString()) + "', proteccion_personal = '" + escapar_texto(row["proteccion_personal"].ToString()) + "', proteccion_colectiva = '" + escapar_texto(row["proteccion_colectiva"].ToString()) + "' WHERE codigo_subtarea = " + codigo_subtarea.ToString();
+                    DataAccess.EjecutarQuery(query_subtarea, this.conexion);
+                    string query_pasos = "DELETE FROM PasoSubTarea WHERE codigo_subtarea = " + codigo_subtarea.ToString();
+                    DataAccess.EjecutarQuery(query_pasos, this.conexion);
                     foreach (string paso in subTarea.pasos)
                     {
-                        string query2 = "INSERT INTO PasoSubTarea VALUES (" + num2.ToString() + ", '" + escapar_texto(paso) + "')";
-                        DataAccess.EjecutarQuery(query2, this.conexion);
+                        string query = "INSERT INTO PasoSubTarea VALUES (" + codigo_subtarea.ToString() + ", '" + escapar_texto(paso) + "')";
+                        DataAccess.EjecutarQuery(query, this.conexion);
                     }
                 }
             }
@@ -651,13 +651,13 @@ namespace Melvator
                 }
                 else
                 {
-                    ulong num2 = Convert.ToUInt64(this.dtSubTareas.Rows[this.dgvSubtarea.SelectedRows[0].Index]["codigo_subtarea"]);
+                    ulong codigo_subtarea = Convert.ToUInt64(this.dtSubTareas.Rows[this.dgvSubtarea.SelectedRows[0].Index]["codigo_subtarea"]);
                     if (MessageBox.Show("¿Está seguro que desea eliminar esta subtarea?", "MELVATOR", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
                         return;
                     string query;
-                    query = "DELETE FROM PasoSubTarea WHERE codigo_subtarea = " + num2.ToString();
+                    query = "DELETE FROM PasoSubTarea WHERE codigo_subtarea = " + codigo_subtarea.ToString();
                     DataAccess.EjecutarQuery(query, this.conexion);
-                    query = "DELETE FROM SubTarea WHERE codigo_subtarea = " + num2.ToString();
+                    query = "DELETE FROM SubTarea WHERE codigo_subtarea = " + codigo_subtarea.ToString();
                     DataAccess.EjecutarQuery(query, this.conexion);
                     DataTable dataTable = this.dtSubTareas.Copy();
                     dataTable.Rows.RemoveAt(this.dgvSubtarea.SelectedRows[0].Index);
