@@ -30,7 +30,7 @@ namespace Melvator.Tests
             form.Pulsar("btnAgregarTrab");
         }
 
-        // A1 as a user fills it: everything but the place, the persons and the workers.
+        // A new investigation as a user fills it: everything but the place, the persons and the workers.
         private static Form NuevaInvestigacion(BaseDePrueba db)
         {
             Form form = db.Abrir("InvestAccidenteDet");
@@ -71,7 +71,7 @@ namespace Melvator.Tests
             return form;
         }
 
-        // A1 saved, then opened again as `Melvator.exe InvestAccidenteDet 1` opens it.
+        // A new investigation saved, then opened again as `Melvator.exe InvestAccidenteDet 1` opens it.
         private static Form InvestigacionAbierta(BaseDePrueba db)
         {
             Form nueva = InvestigacionDentro(db);
